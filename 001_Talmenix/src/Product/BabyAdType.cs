@@ -1,0 +1,12 @@
+namespace Talmenix.Product
+{
+  /// <summary>
+  /// Holds no members.
+  /// </summary>
+  public class BabyAdType
+  {
+    public BabyAdType()
+    {
+    }
+  }
+}

@@ -1,0 +1,6 @@
+using System;
+
+public class CancelableEventArgs : EventArgs
+{
+	public bool Canceled { get; set; }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace SevenZip.Compression.LZ
+{
+	/// <summary>
+	/// Also internal. Create sizes the window buffers, and GetMatches fills the caller's distances
+	/// array.
+	/// </summary>
+	interface IMatchFinder : IInWindowStream
+	{
+		void Create(UInt32 historySize, UInt32 keepAddBufferBefore,
+				UInt32 matchMaxLen, UInt32 keepAddBufferAfter);
+		UInt32 GetMatches(UInt32[] distances);
+		void Skip(UInt32 num);
+	}
+}

@@ -1,0 +1,16 @@
+namespace Talmenix.Uno.AssetBundleManager
+{
+    /// <summary>
+    /// Tags start at 1, so a default of 0 names no tag.
+    /// </summary>
+    public enum JSONBinaryTag
+    {
+        Array = 1,
+        Class = 2,
+        Value = 3,
+        IntValue = 4,
+        DoubleValue = 5,
+        BoolValue = 6,
+        FloatValue = 7
+    }
+}

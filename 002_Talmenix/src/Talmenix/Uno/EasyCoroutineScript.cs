@@ -1,0 +1,79 @@
+namespace Talmenix.Uno
+{
+	using System;
+	using System.Collections;
+	using UnityEngine;
+
+	public class EasyCoroutineScript : MonoBehaviour
+	{
+		//used to track the ids for coroutines.
+		static uint __ID__;
+
+		public object thisObject;
+		public IEnumerator targetCoroutine;
+
+		[UnityEngine.SerializeField]
+		private bool isRunning;
+		public bool IsRunning
+		{
+			get { return isRunning; }
+		}
+
+		public uint ID { get; private set; }
+
+		void Awake()
+		{
+			ID = ++__ID__;
+		}
+
+
+		public void Run()
+		{
+			StartCoroutine(RunCoroutine());
+		}
+
+		IEnumerator RunCoroutine()
+		{
+			while (true)
+			{
+				if (targetCoroutine == null)
+				{
+					isRunning = false;
+					yield break;
+				}
+
+				try
+				{
+					isRunning = targetCoroutine.MoveNext();
+				}
+				catch (Exception exception)
+				{
+					Debug.LogException(exception);
+					isRunning = false;
+				}
+
+				if (isRunning)
+				{
+					yield return targetCoroutine.Current;
+				}
+				else
+				{
+					yield break;
+				}
+			}
+		}
+
+		public void Disable()
+		{
+			StopAllCoroutines();
+			enabled = false;
+			thisObject = null;
+			targetCoroutine = null;
+		}
+
+		public void Enable()
+		{
+			enabled = true;
+		}
+	}
+}
