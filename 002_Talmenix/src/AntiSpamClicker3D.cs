@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
+using Talmenix.Uno;
 
 /// <summary>
 /// Polls mouse button 0 every frame and fires only while UniversalRaycaster.IsOnTop reports this

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Talmenix.Uno;
 
 /// <summary>
 /// BGMPlayer，双通道循环播放，切换BGM时会进行音频淡化

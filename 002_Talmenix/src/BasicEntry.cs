@@ -1,4 +1,5 @@
 using UnityEngine;
+namespace Talmenix.Uno;
 
 public sealed class BasicEntry : LazyEasyAccess<BasicEntry> {
     public bool IsIOSPlatform() {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Talmenix.Uno;
 
 /// <summary>
 /// Every member returns false or null on every platform; callers must treat a null path as

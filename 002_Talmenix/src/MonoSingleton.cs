@@ -1,4 +1,5 @@
 using UnityEngine;
+namespace Talmenix.Uno;
 
 // MonoBehaviour的饿加载单例基类
 public abstract class MonoSingleton<T> : LegitSingletonBase<T> where T : MonoBehaviour {

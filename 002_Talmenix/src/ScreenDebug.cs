@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Talmenix.Uno;
 
 public class ScreenDebug : MonoSingleton<ScreenDebug> {
     private string _debugString;

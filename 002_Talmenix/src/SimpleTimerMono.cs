@@ -1,4 +1,5 @@
 using UnityEngine;
+using Talmenix.Uno;
 
 /// <summary>
 /// 内置一个SimpleTimer
@@ -8,4 +9,12 @@ public class SimpleTimerMono : MonoBehaviour {
 	/// Read-only from outside; only this component can assign Core.
 	/// </summary>
 	public SimpleTimer Core {get; private set;}
+
+	void Awake(){
+		Core = new SimpleTimer();
+	}
+
+	void Update(){
+		Core.Update();
+	}
 }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Talmenix.Uno;
-using Talmenix.Uno.Interface;
 using DG.Tweening;
 using System;
 using Talmenix.Product;

@@ -1,7 +1,7 @@
 namespace Talmenix.Uno
 {
     /// <summary>
-    /// Underlying values run 0 to 5 in declared order. Inserting a member renumbers every later
+    /// Underlying values run 0 to 7 in declared order. Inserting a member renumbers every later
     /// one, and the default is IgnoreFromAny.
     /// </summary>
     public enum AudioPlayMode
@@ -30,5 +30,15 @@ namespace Talmenix.Uno
         Priority,
         Multiple,
         MultipleIgnoreSameKey,
+        /// <summary>
+        /// 与Multiple相同, 传入的clip直接播放, 不影响当前的播放;
+        /// 每次播放使用1附近的随机音调(pitch)
+        /// </summary>
+        RandomPitch,
+        /// <summary>
+        /// 同一时间只播放一个clip;
+        /// 如果当前有播放, 则停止当前的clip, 并立即播放传入的新clip
+        /// </summary>
+        OnlyOne,
     }
 }

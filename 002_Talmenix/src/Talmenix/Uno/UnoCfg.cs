@@ -191,6 +191,11 @@ namespace Talmenix.Uno
 			{
 			
 			}
+
+			public bool IsForKids()
+			{
+				return GetBool("for_kids");
+			}
 		}
 	}
 }
