@@ -29,17 +29,17 @@ namespace Talmenix.Uno
 
         public float GetFloat(string key, float defaultValue = 0)
         {
-            return UnityEngine.PlayerPrefs.GetFloat(key);
+            return UnityEngine.PlayerPrefs.GetFloat(key, defaultValue);
         }
 
         public int GetInt(string key, int defaultValue = 0)
         {
-            return UnityEngine.PlayerPrefs.GetInt(key);
+            return UnityEngine.PlayerPrefs.GetInt(key, defaultValue);
         }
 
         public string GetString(string key, string defaultValue = null)
         {
-            return UnityEngine.PlayerPrefs.GetString(key);
+            return UnityEngine.PlayerPrefs.GetString(key, defaultValue);
         }
 
         public T GetObject<T>(string key, T defaultValue = default(T))

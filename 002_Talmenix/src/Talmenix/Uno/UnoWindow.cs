@@ -114,6 +114,7 @@ namespace Talmenix.Uno
 			}
 
 			this.IsOpen = true;
+			LazyEasyAccess<WindowSystem>.Ins.AddToStack(this);
 			this.gameObject.SetActive(true);
 
 			this.PlayOpenAnimation(() =>
@@ -142,6 +143,7 @@ namespace Talmenix.Uno
 			// IsOpen is cleared before the animation, so a second Close during it returns early.
 			// The object is deactivated only when the animation completes.
 			this.IsOpen = false;
+			LazyEasyAccess<WindowSystem>.Ins.RemoveFromStack(this);
 			this.PlayCloseAnimation(() =>
 			{
 				if (OnCloseComplete != null)
