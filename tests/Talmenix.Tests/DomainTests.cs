@@ -76,7 +76,7 @@ namespace Talmenix.Tests
 			Assert.Equal(List, File.ReadAllText(domainJson));
 
 			// The cached file is reused (not the server's list); the remembered default serves this one.
-			var cached = List.Replace(A, "x").Replace(B, A).Replace("x", B);
+			var cached = "{\"data\":[{\"domian\":[\"" + B + "\",\"" + A + "\"]}]}";
 			File.WriteAllText(domainJson, cached);
 			Assert.Equal("root", Download(domains));
 			Assert.Equal(B, TalmenixSigner.NowStandbyDomainUrl);
