@@ -108,6 +108,12 @@ namespace UnityEngine
 				return c;
 			}
 			components.Add(c);
+			// Unity's serializer fills a script's serialized events before Awake.
+			foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && f.FieldType == typeof(Events.UnityEvent) && f.GetValue(c) == null)
+					f.SetValue(c, new Events.UnityEvent());
+			}
 			if (c is MonoBehaviour mb && activeInHierarchy) mb.Activate();
 			return c;
 		}

@@ -1,7 +1,6 @@
 using System.Linq;
 using Talmenix.Uno;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
@@ -52,7 +51,6 @@ namespace Talmenix.Tests
 			var go = UiObject("button");
 			var buttonEvent = go.AddComponent<ButtonEvent>();
 			var clicker = go.AddComponent<AntiSpamClicker>();
-			clicker.clickEvent = new UnityEvent();
 			int clicks = 0, events = 0;
 			object sender = null;
 			clicker.Click += (s, e) => clicks++;
@@ -79,14 +77,12 @@ namespace Talmenix.Tests
 			Player.Frames(61);
 			int clicks = 0, downs = 0;
 			var onClick = UiObject("click").AddComponent<AntiSpamClicker>();
-			onClick.clickEvent = new UnityEvent();
 			onClick.Click += (s, e) => clicks++;
 			var downGo = UiObject("down");
 			((RectTransform)downGo.transform).anchoredPosition = new Vector2(300, 0);
 			downGo.SetActive(false);
 			var onDown = downGo.AddComponent<AntiSpamClicker>();
 			onDown.clickMode = AntiSpamClickMode.MouseDown;
-			onDown.clickEvent = new UnityEvent();
 			onDown.Click += (s, e) => downs++;
 			downGo.SetActive(true);
 			Assert.Equal(EventTriggerType.PointerDown, downGo.GetComponent<EventTrigger>().triggers.Single().eventID);
@@ -108,7 +104,6 @@ namespace Talmenix.Tests
 			new GameObject("EventSystem").AddComponent<EventSystem>();
 			MainCamera();
 			var box = Box("box", 0).AddComponent<AntiSpamClicker3D>();
-			box.clickEvent = new UnityEvent();
 			int clicks = 0;
 			box.Click += (s, e) => clicks++;
 			Player.Frames(61);
