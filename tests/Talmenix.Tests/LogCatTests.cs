@@ -1,0 +1,54 @@
+using System;
+using System.Threading;
+using Talmenix.Uno.LogCat;
+using UnityEngine;
+using Xunit;
+
+namespace Talmenix.Tests
+{
+	/// <summary>J25: AutoLog text, the empty cloud log and LogFuncListener's proxy.</summary>
+	public class LogCatTests : PlayerTest, IDisposable
+	{
+		public new void Dispose()
+		{
+			ThreadTests.ForgetMainThread();
+			base.Dispose();
+		}
+
+		[Fact]
+		public void JavaClickOnTheProxyRunsOnTheMainThreadNextFrame()
+		{
+			Player.Platform = RuntimePlatform.Android;
+			ThreadTests.StartThreadHelper();
+			int clicks = 0;
+			var proxy = new LogFuncListener(() => clicks++).GetLogFunction();
+			Assert.Equal("com.talmenix.listeners.LogFuncListener", proxy.javaInterfaceName);
+			var java = new Thread(() => proxy.Invoke("onClick", new object[0]));
+			java.Start();
+			java.Join();
+			Assert.Equal(0, clicks);
+			Player.Frame();
+			Assert.Equal(1, clicks);
+
+			Player.IsEditor = true;
+			Assert.Null(new LogFuncListener(() => clicks++).GetLogFunction());
+			Player.IsEditor = false;
+			Player.Platform = RuntimePlatform.IPhonePlayer;
+			Assert.Null(new LogFuncListener(() => clicks++).GetLogFunction());
+		}
+
+		[Fact]
+		public void AutoLogTextAndCloudLogStaysEmpty()
+		{
+			var time = new DateTime(2020, 1, 2, 3, 4, 5);
+			var log = new AutoLog { time = time, LogString = "boom", StackTrace = "at Game.Update()", type = LogType.Error };
+			Assert.Equal(time + "\nboom\nat Game.Update()", log.ToString());
+
+			Player.Logs.Clear();
+			new GameObject("cloud").AddComponent<AVOSCloud>().AddLogToAVOSCloud("boom", "at Game.Update()", LogType.Error);
+			Player.Frame();
+			Assert.Empty(Player.Logs);
+			Assert.Empty(Player.JavaCalls);
+		}
+	}
+}

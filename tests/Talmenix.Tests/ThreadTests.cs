@@ -1,0 +1,61 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using Talmenix.Uno;
+using UnityEngine;
+using Xunit;
+
+namespace Talmenix.Tests
+{
+	/// <summary>J7: ThreadHelper hands work from other threads to the main thread's next frame.</summary>
+	public class ThreadTests : PlayerTest, IDisposable
+	{
+		/// <summary>
+		/// A fresh player process has no main thread recorded, but this test process keeps
+		/// ThreadHelper's statics between runs: a run here starts and ends without one.
+		/// </summary>
+		internal static void ForgetMainThread()
+		{
+			typeof(ThreadHelper).GetField("mainThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
+
+		internal static void StartThreadHelper()
+		{
+			ForgetMainThread();
+			new GameObject("[ThreadHelper]").AddComponent<ThreadHelper>();
+		}
+
+		public new void Dispose()
+		{
+			ForgetMainThread();
+			base.Dispose();
+		}
+
+		[Fact]
+		public void WorkFromAnotherThreadRunsOnTheNextFrame()
+		{
+			StartThreadHelper();
+			int ranOn = 0;
+			var worker = new Thread(() => ThreadHelper.QueueOnMainThread(() => ranOn = Environment.CurrentManagedThreadId));
+			worker.Start();
+			worker.Join();
+			Assert.Equal(0, ranOn);
+			Player.Frame();
+			Assert.Equal(Environment.CurrentManagedThreadId, ranOn);
+
+			bool atOnce = false;
+			ThreadHelper.QueueOnMainThread(() => atOnce = true);
+			Assert.True(atOnce);
+
+			object state = null;
+			var done = new ManualResetEventSlim();
+			ThreadHelper.QueueOnThreadPool(s => { state = s; done.Set(); }, "state");
+			Assert.True(done.Wait(5000));
+			Assert.Equal("state", state);
+
+			var second = new GameObject("second");
+			Assert.True(second.AddComponent<ThreadHelper>() == null);
+			Assert.True(second != null);
+		}
+	}
+}
