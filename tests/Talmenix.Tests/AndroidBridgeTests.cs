@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using Talmenix.Product;
 using Talmenix.Uno;
 using UnityEngine;
@@ -57,8 +56,6 @@ namespace Talmenix.Tests
 		[Fact]
 		public void AppUpdatePluginAsksJavaAndHandsTheUpdateUrlToTheGame()
 		{
-			// A fresh process: no main thread recorded yet, then the scene's ThreadHelper records it.
-			typeof(ThreadHelper).GetField("mainThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 			new GameObject("threads").AddComponent<ThreadHelper>();
 			string url = null;
 			AppUpdatePlugin.SelfUpdate(true);

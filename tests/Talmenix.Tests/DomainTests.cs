@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Net;
-using System.Net.Http;
 using System.Net.Sockets;
 using System.Threading;
 using Talmenix.Automobilecity;
@@ -18,18 +17,9 @@ namespace Talmenix.Tests
 	{
 		const string A = "http://cdn.vendor.example/a/", B = "http://cdn.vendor.example/b/";
 		const string List = "{\"data\":[{\"domian\":[\"" + A + "\",\"" + B + "\"]}]}";
-		static readonly WebProxy Proxy = UseProxy();
 		readonly VendorServer server;
 		static string domainJson { get { return Path.Combine(Application.persistentDataPath, "domain.json"); } }
 		static string package { get { return Path.Combine(Application.persistentDataPath, "pkg.bin"); } }
-
-		static WebProxy UseProxy()
-		{
-			var proxy = new WebProxy("http://127.0.0.1:9");
-			HttpClient.DefaultProxy = proxy;
-			WebRequest.DefaultWebProxy = proxy;
-			return proxy;
-		}
 
 		public DomainTests()
 		{

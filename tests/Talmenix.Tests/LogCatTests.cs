@@ -7,14 +7,8 @@ using Xunit;
 namespace Talmenix.Tests
 {
 	/// <summary>J25: AutoLog text, the empty cloud log and LogFuncListener's proxy.</summary>
-	public class LogCatTests : PlayerTest, IDisposable
+	public class LogCatTests : PlayerTest
 	{
-		public new void Dispose()
-		{
-			ThreadTests.ForgetMainThread();
-			base.Dispose();
-		}
-
 		[Fact]
 		public void JavaClickOnTheProxyRunsOnTheMainThreadNextFrame()
 		{

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
 using Talmenix.Uno;
 using UnityEngine;
 using Xunit;
@@ -10,15 +13,32 @@ namespace Talmenix.Tests
 {
 	/// <summary>
 	/// Each test is one run of a desktop player: a fresh data folder holding a copy of the
-	/// project's Assets/, a fresh persistent folder, and uno.cfg read again.
+	/// project's Assets/, a fresh persistent folder, and uno.cfg read again. HTTP goes through a
+	/// proxy on 127.0.0.1 only, where a test puts the vendor's server stand-in.
 	/// </summary>
 	public abstract class PlayerTest : IDisposable
 	{
+		protected static readonly WebProxy Proxy = UseProxy();
 		protected readonly string Root = Path.Combine(Path.GetTempPath(), "talmenix-test-" + Guid.NewGuid().ToString("N"));
+
+		static WebProxy UseProxy()
+		{
+			var proxy = new WebProxy("http://127.0.0.1:9");
+			HttpClient.DefaultProxy = proxy;
+			WebRequest.DefaultWebProxy = proxy;
+			return proxy;
+		}
+
+		/// <summary>A fresh player process has recorded no main thread yet; this test process keeps ThreadHelper's statics.</summary>
+		static void ForgetMainThread()
+		{
+			typeof(ThreadHelper).GetField("mainThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		}
 
 		protected PlayerTest()
 		{
 			Player.Reset();
+			ForgetMainThread();
 			Player.DataPath = Path.Combine(Root, "Assets");
 			Player.PersistentDataPath = Path.Combine(Root, "persistent");
 			CopyDirectory(RepoAssets, Player.DataPath);
@@ -72,6 +92,7 @@ namespace Talmenix.Tests
 		public void Dispose()
 		{
 			Player.Reset();
+			ForgetMainThread();
 			try { Directory.Delete(Root, true); } catch (IOException) { }
 		}
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using System.Threading;
 using Talmenix.Uno;
 using UnityEngine;
@@ -8,27 +7,11 @@ using Xunit;
 namespace Talmenix.Tests
 {
 	/// <summary>J7: ThreadHelper hands work from other threads to the main thread's next frame.</summary>
-	public class ThreadTests : PlayerTest, IDisposable
+	public class ThreadTests : PlayerTest
 	{
-		/// <summary>
-		/// A fresh player process has no main thread recorded, but this test process keeps
-		/// ThreadHelper's statics between runs: a run here starts and ends without one.
-		/// </summary>
-		internal static void ForgetMainThread()
-		{
-			typeof(ThreadHelper).GetField("mainThread", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-		}
-
 		internal static void StartThreadHelper()
 		{
-			ForgetMainThread();
 			new GameObject("[ThreadHelper]").AddComponent<ThreadHelper>();
-		}
-
-		public new void Dispose()
-		{
-			ForgetMainThread();
-			base.Dispose();
 		}
 
 		[Fact]
