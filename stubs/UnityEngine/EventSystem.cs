@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
 	{
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
 		public GameObject pointerPress { get; set; }
 	}
 
@@ -117,7 +116,7 @@ namespace UnityEngine.EventSystems
 			if (Input.GetMouseButtonDown(0))
 			{
 				var top = Topmost(pos);
-				press = new PointerEventData(this) { position = pos, pressPosition = pos };
+				press = new PointerEventData(this) { position = pos };
 				var down = Handler<IPointerDownHandler>(top);
 				if (down != null) down.OnPointerDown(press);
 				press.pointerPress = Handler<IPointerClickHandler>(top) is Component c ? c.gameObject : null;
@@ -155,7 +154,6 @@ namespace UnityEngine
 	/// <summary>An orthographic camera; Camera.main is the first active one tagged MainCamera.</summary>
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 
 		public static Camera main

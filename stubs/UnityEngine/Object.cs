@@ -32,15 +32,11 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		public static void DestroyImmediate(Object obj) { Destroy(obj); }
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is Component c ? c.gameObject : target as GameObject;
 			if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
 		}
-
-		public static T FindObjectOfType<T>() where T : Object { return Resources.FindObjectsOfTypeAll<T>().FirstOrDefault(); }
 	}
 
 	public sealed class GameObject : Object
@@ -240,10 +236,6 @@ namespace UnityEngine
 		}
 
 		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<float, string>(Time.time + time, methodName)); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public bool IsInvoking(string methodName) { return invokes.Any(i => i.Value == methodName); }
-
-		public static void print(object message) { Debug.Log(message); }
 
 		/// <summary>Coroutines and Invoke calls that are due run after Update, as in Unity.</summary>
 		internal void StepCoroutinesAndInvokes()
@@ -269,8 +261,6 @@ namespace UnityEngine
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public class WaitForEndOfFrame : YieldInstruction { }
 
 	public abstract class CustomYieldInstruction : IEnumerator
 	{

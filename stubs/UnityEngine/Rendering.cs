@@ -69,13 +69,11 @@ namespace UnityEngine
 	public sealed class Mesh : Object
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
-		public int subMeshCount { get; private set; }
 
-		/// <summary>Joins the meshes' vertices; one submesh a mesh unless merged.</summary>
+		/// <summary>Joins the meshes' vertices.</summary>
 		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes = true, bool useMatrices = true)
 		{
 			vertices = combine.Where(c => c.mesh != null).SelectMany(c => c.mesh.vertices).ToArray();
-			subMeshCount = mergeSubMeshes ? 1 : combine.Length;
 		}
 	}
 

@@ -52,8 +52,6 @@ namespace UnityEngine
 	public sealed class AudioClip : Object
 	{
 		public float length { get; private set; }
-		public int frequency { get; private set; }
-		public int channels { get; private set; }
 
 		/// <summary>The length comes from the header: the data chunk's size over the byte rate.</summary>
 		internal static AudioClip FromWav(string name, byte[] wav)
@@ -70,8 +68,6 @@ namespace UnityEngine
 			return new AudioClip
 			{
 				name = name,
-				channels = BitConverter.ToInt16(wav, 22),
-				frequency = BitConverter.ToInt32(wav, 24),
 				length = byteRate > 0 ? (float)dataSize / byteRate : 0,
 			};
 		}
@@ -85,9 +81,7 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
 		public bool isPlaying { get; private set; }
-		public float time { get { return played; } set { played = value; } }
 
 		public void Play()
 		{
@@ -101,9 +95,6 @@ namespace UnityEngine
 			isPlaying = false;
 			played = 0;
 		}
-
-		public void Pause() { isPlaying = false; }
-		public void UnPause() { isPlaying = clip != null; }
 
 		/// <summary>A non-looping source stops once its clip's length has passed.</summary>
 		internal override void EngineUpdate(float deltaTime)
@@ -151,7 +142,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float defaultValue = 0f) { return Prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
 		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
 		public static void DeleteKey(string key) { Prefs.Remove(key); }
-		public static void DeleteAll() { Prefs.Clear(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Prefs)); }
 	}
 
@@ -180,6 +170,5 @@ namespace UnityEngine
 		static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new UnityFieldsResolver() };
 
 		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
-		public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj, settings); }
 	}
 }

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform _parent;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -14,9 +14,6 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 		public int hierarchyCapacity { get; set; }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Transform parent { get { return _parent; } set { SetParent(value); } }
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
@@ -58,8 +55,6 @@ namespace UnityEngine
 				rotation = rot;
 			}
 		}
-
-		public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
 
 		internal virtual void CopyFrom(Transform other)
 		{

@@ -112,7 +112,9 @@ namespace Talmenix.Tests
 			Assert.All(anims, a => Assert.True(a.GetBool("run") && a.GetBool("jump") && a.stateHash == Animator.StringToHash("idle") && a.layer == 0));
 
 			var body = new GameObject("body");
-			foreach (var n in new[] { "hip", "arm" }) new GameObject(n).transform.SetParent(body.transform);
+			var arm = new GameObject("arm");
+			new GameObject("hip").transform.SetParent(body.transform);
+			arm.transform.SetParent(body.transform);
 			var shirt = new GameObject("shirt");
 			var skin = shirt.AddComponent<SkinnedMeshRenderer>();
 			skin.sharedMesh = new Mesh { vertices = new Vector3[3] };
@@ -122,7 +124,7 @@ namespace Talmenix.Tests
 			var worn = body.GetComponent<SkinnedMeshRenderer>();
 			Assert.Equal(3, worn.sharedMesh.vertices.Length);
 			Assert.Equal("shirt", worn.sharedMesh.name);
-			Assert.Same(body.transform.Find("arm"), worn.bones.Single());
+			Assert.Same(arm.transform, worn.bones.Single());
 			Assert.Same(skin.sharedMaterials[0], worn.materials.Single());
 
 			var small = ImageResizeHD.Process(new Texture2D(1024, 512), 256, 128);
