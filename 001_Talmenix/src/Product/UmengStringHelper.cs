@@ -1,5 +1,5 @@
-using System;
 using Talmenix.Uno;
+using Talmenix.Uno.Internal;
 using UnityEngine;
 
 namespace Talmenix.Product
@@ -48,13 +48,7 @@ namespace Talmenix.Product
     /// </summary>
     public static bool isTurnChannel()
     {
-      string channels = UnoCfg.App.GetString("turn_channels");
-      if (string.IsNullOrEmpty(channels))
-      {
-        return false;
-      }
-      string channel = BasicEntryInternalExt.Channel(BasicEntry.Ins);
-      return Array.Exists(channels.Split(','), c => c.Trim() == channel);
+      return BabyChannelHelper.IsListed("turn_channels", BasicEntryInternalExt.Channel(BasicEntry.Ins));
     }
 
     public static string TurnToString()

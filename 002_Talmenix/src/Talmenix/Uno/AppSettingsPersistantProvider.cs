@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 
@@ -19,20 +18,12 @@ namespace Talmenix.Uno
 
 		public virtual bool Save(string filePath, byte[] bytes)
 		{
-			try
+			if (File.Exists(filePath))
 			{
-				if (File.Exists(filePath))
-				{
-					File.Copy(filePath, filePath + ".bak", true);
-				}
-				BBFileUtil.WriteAllBytes(filePath, bytes);
-				return true;
+				File.Copy(filePath, filePath + ".bak", true);
 			}
-			catch (Exception e)
-			{
-				Debug.LogException(e);
-				return false;
-			}
+			BBFileUtil.WriteAllBytes(filePath, bytes);
+			return true;
 		}
 
 		/// <summary>

@@ -7,8 +7,8 @@ namespace Talmenix.Uno.Internal
 	/// </summary>
 	public class BabyChannel
 	{
-		public const string HUAWEI = "huawei";
-		public const string ALL_IN_ONE = "all_in_one";
+		public static string HUAWEI = "huawei";
+		public static string ALL_IN_ONE = "all_in_one";
 	}
 
 	public static class BabyChannelHelper
