@@ -63,22 +63,11 @@ namespace DG.Tweening
 		}
 
 		/// <summary>
-		/// Stops the target's tweens where they are (with complete, jumps them to their end and
-		/// calls OnComplete) and returns how many there were.
+		/// Stops the target's tweens where they are, without completing them; returns how many.
 		/// </summary>
-		public static int DOKill(this Component target, bool complete = false)
+		public static int DOKill(this Component target)
 		{
-			List<Tweener> killed = DOTweenRunner.tweens.FindAll(t => t.target == target);
-			DOTweenRunner.tweens.RemoveAll(t => t.target == target);
-			if (complete)
-			{
-				foreach (Tweener t in killed)
-				{
-					t.Advance(float.MaxValue);
-					t.Complete();
-				}
-			}
-			return killed.Count;
+			return DOTweenRunner.tweens.RemoveAll(t => t.target == target);
 		}
 	}
 
