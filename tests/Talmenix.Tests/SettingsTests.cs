@@ -51,6 +51,7 @@ namespace Talmenix.Tests
 			Assert.Equal(7, settings.GetInt("none", 7));
 			Assert.Equal(2.5f, settings.GetFloat("none", 2.5f));
 			Assert.True(settings.GetBool("none", true));
+			Assert.Equal(5, settings.GetObject<int>("lives", 5));
 			Assert.Equal("http://cdn.vendor.example/", TalmenixSigner.NowStandbyDomainUrl);
 		}
 

@@ -49,19 +49,19 @@ namespace Talmenix.Uno
             object obj = null;
             if (type == typeof(string))
             {
-                obj = GetString(key, null);
+                obj = GetString(key, (string)(object)defaultValue);
             }
             else if (type == typeof(int))
             {
-                obj = GetInt(key, 0);
+                obj = GetInt(key, (int)(object)defaultValue);
             }
             else if (type == typeof(float))
             {
-                obj = GetFloat(key, 0);
+                obj = GetFloat(key, (float)(object)defaultValue);
             }
             else if (type == typeof(bool))
             {
-                obj = GetBool(key);
+                obj = GetBool(key, (bool)(object)defaultValue);
             }
             else
             {
