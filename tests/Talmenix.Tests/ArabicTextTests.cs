@@ -24,22 +24,6 @@ namespace Talmenix.Tests
 		}
 
 		[Fact]
-		public void ArabicTextIsFixedAndRightAligned()
-		{
-			Player.Language = SystemLanguage.Arabic;
-			var label = Label();
-			var support = label.gameObject.AddComponent<BabyArabianTextSupport>();
-			support.text = "مرحبا بكم";
-			Player.Frame();
-
-			Assert.Equal(ArabicFixer.Fix("مرحبا بكم"), label.text);
-			Assert.NotEqual("مرحبا بكم", label.text);
-			Assert.Equal(TextAnchor.UpperRight, label.alignment);
-			Assert.Equal(HorizontalWrapMode.Overflow, label.horizontalOverflow);
-			Assert.Equal(VerticalWrapMode.Overflow, label.verticalOverflow);
-		}
-
-		[Fact]
 		public void WideTextSplitsFromTheEndAndRedrawsOnChange()
 		{
 			Player.Language = SystemLanguage.Arabic;
@@ -49,6 +33,9 @@ namespace Talmenix.Tests
 			Player.Frame();
 			var v = ArabicFixer.Fix(Words).Split(' ');
 			Assert.Equal(string.Join(" ", v, 3, 3) + "\n" + string.Join(" ", v, 0, 3), label.text);
+			Assert.Equal(TextAnchor.UpperRight, label.alignment);
+			Assert.Equal(HorizontalWrapMode.Overflow, label.horizontalOverflow);
+			Assert.Equal(VerticalWrapMode.Overflow, label.verticalOverflow);
 
 			label.rectTransform.sizeDelta = new Vector2(400, 50);
 			Player.Frame();

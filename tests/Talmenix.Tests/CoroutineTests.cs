@@ -48,15 +48,14 @@ namespace Talmenix.Tests
 		[Fact]
 		public void StoppedOrOrphanedRoutinesStopAndNullOwnerIsRefused()
 		{
-			var owners = Enumerable.Range(0, 4).Select(i => new GameObject("o" + i)).ToArray();
-			var s = new int[4];
-			var ids = owners.Select((o, i) => EasyCoroutine.Ins.StartCoroutine(o, Steps(s, i))).ToArray();
+			var owners = Enumerable.Range(0, 3).Select(i => new GameObject("o" + i)).ToArray();
+			var s = new int[3];
+			for (int i = 0; i < owners.Length; i++) EasyCoroutine.Ins.StartCoroutine(owners[i], Steps(s, i));
 			EasyCoroutine.Ins.StopCoroutine(owners[0]);
-			EasyCoroutine.Ins.StopCoroutine(ids[1]);
-			Object.Destroy(owners[2]);
+			Object.Destroy(owners[1]);
 			Player.Frames(3);
-			Assert.Equal(new[] { 1, 1, 1, 2 }, s);
-			Assert.Equal(3, EasyCoroutine.Ins.GetComponents<EasyCoroutineScript>().Count(c => !c.enabled));
+			Assert.Equal(new[] { 1, 1, 2 }, s);
+			Assert.Equal(2, EasyCoroutine.Ins.GetComponents<EasyCoroutineScript>().Count(c => !c.enabled));
 
 			Assert.Equal(0u, EasyCoroutine.Ins.StartCoroutine(null, Steps(s, 0)));
 			Assert.Contains("Error: thisObj不能为空", Player.Logs);

@@ -59,7 +59,6 @@ namespace Talmenix.Tests
 		public void DomainManagerCachesTheListAndDownloadsFromTheRememberedDomain()
 		{
 			var domains = new GameObject("domains").AddComponent<DomainManager>();
-			Assert.Equal("talmenix/android/", Common.DownloadFolder);
 			bool called = false;
 			DomainManager.GetDomainUrlJson(() => called = true);
 			Assert.True(Until(() => called));

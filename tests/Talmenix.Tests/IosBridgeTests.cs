@@ -24,12 +24,12 @@ namespace Talmenix.Tests
 			BabyIOS.StartWithTalkingData();
 			BabyIOS.StartWithUmeng();
 
-			// On an iPhone the same calls go to the natives, which this machine lacks; Analytics goes there too.
+			// On an iPhone the same calls go to the natives, which this machine lacks; so do an analytics event and a switch.
 			Player.IsEditor = false;
 			Player.Platform = RuntimePlatform.IPhonePlayer;
 			Assert.Throws<DllNotFoundException>(() => BabyIOS.Eventid("e", true));
-			Assert.Throws<DllNotFoundException>(() => Analytics.Event("e", "l"));
-			Assert.Throws<DllNotFoundException>(() => NativeEntry.Ins.GetStringForKey("banner"));
+			Assert.Throws<DllNotFoundException>(() => UmengEventStorage.BusCarVerifyPassEvent());
+			Assert.Throws<DllNotFoundException>(() => SharedPreferences.GetBannerState());
 			Assert.Empty(Player.JavaCalls);
 		}
 	}

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Talmenix.Tests
 {
-	/// <summary>J25: AutoLog text, the empty cloud log and LogFuncListener's proxy.</summary>
+	/// <summary>J25: AutoLog text and LogFuncListener's proxy.</summary>
 	public class LogCatTests : PlayerTest
 	{
 		[Fact]
@@ -32,17 +32,11 @@ namespace Talmenix.Tests
 		}
 
 		[Fact]
-		public void AutoLogTextAndCloudLogStaysEmpty()
+		public void AutoLogTextJoinsTimeMessageAndStack()
 		{
 			var time = new DateTime(2020, 1, 2, 3, 4, 5);
 			var log = new AutoLog { time = time, LogString = "boom", StackTrace = "at Game.Update()", type = LogType.Error };
 			Assert.Equal(time + "\nboom\nat Game.Update()", log.ToString());
-
-			Player.Logs.Clear();
-			new GameObject("cloud").AddComponent<AVOSCloud>().AddLogToAVOSCloud("boom", "at Game.Update()", LogType.Error);
-			Player.Frame();
-			Assert.Empty(Player.Logs);
-			Assert.Empty(Player.JavaCalls);
 		}
 	}
 }

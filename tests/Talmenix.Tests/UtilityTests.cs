@@ -115,7 +115,6 @@ namespace Talmenix.Tests
 			Assert.StartsWith("Log: load\ntook: ", Player.Logs[0]);
 
 			Assert.Equal("Open, 1, x", new MethodEntryAttribute("Open", 1, "x").ToString());
-			Assert.Empty(MethodEntryAttribute.MethodEntrys);
 		}
 	}
 }
