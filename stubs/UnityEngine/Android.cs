@@ -10,7 +10,6 @@ namespace UnityEngine
 		public string Class;
 		public string Method;
 		public object[] Args;
-		public bool Static;
 		public override string ToString() { return Class + "." + Method + "(" + string.Join(", ", Args) + ")"; }
 	}
 
@@ -29,9 +28,9 @@ namespace UnityEngine
 		/// Records the call, runs at once a runnable handed to it (the UI thread), and answers what
 		/// the run's handler says, else the default of the type (a Java object for AndroidJavaObject).
 		/// </summary>
-		protected T Answer<T>(string method, object[] args, bool isStatic)
+		protected T Answer<T>(string method, object[] args)
 		{
-			var call = new JavaCall { Class = ClassName, Method = method, Args = args ?? new object[0], Static = isStatic };
+			var call = new JavaCall { Class = ClassName, Method = method, Args = args ?? new object[0] };
 			lock (Player.JavaCalls) Player.JavaCalls.Add(call);
 			foreach (var a in call.Args)
 			{
@@ -43,12 +42,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void Call(string methodName, params object[] args) { Answer<object>(methodName, args, false); }
-		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName, args, false); }
-		public void CallStatic(string methodName, params object[] args) { Answer<object>(methodName, args, true); }
-		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName, args, true); }
-		public T Get<T>(string fieldName) { return Answer<T>(fieldName, null, false); }
-		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName, null, true); }
+		public void Call(string methodName, params object[] args) { Answer<object>(methodName, args); }
+		public T Call<T>(string methodName, params object[] args) { return Answer<T>(methodName, args); }
+		public void CallStatic(string methodName, params object[] args) { Answer<object>(methodName, args); }
+		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName, args); }
+		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName, null); }
 		public void Dispose() { }
 	}
 

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
 {
-	public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+	public enum EventTriggerType { PointerDown = 2, PointerClick = 4 }
 
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
@@ -26,7 +26,6 @@ namespace UnityEngine.EventSystems
 	public struct RaycastResult
 	{
 		public GameObject gameObject { get; set; }
-		public float distance { get; set; }
 	}
 
 	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerClickHandler
@@ -89,7 +88,7 @@ namespace UnityEngine.EventSystems
 			if (cam == null) return;
 			foreach (var hit in Physics.RaycastAll(cam.ScreenPointToRay(eventData.position), Mathf.Infinity, -1).OrderBy(h => h.distance))
 			{
-				raycastResults.Add(new RaycastResult { gameObject = hit.collider.gameObject, distance = hit.distance });
+				raycastResults.Add(new RaycastResult { gameObject = hit.collider.gameObject });
 			}
 		}
 
@@ -147,7 +146,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; set; }
 		public float distance { get; set; }
-		public Vector3 point { get; set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
@@ -214,7 +212,7 @@ namespace UnityEngine
 			{
 				if (!col.enabled || !col.gameObject.activeInHierarchy || ((1 << col.gameObject.layer) & layerMask) == 0) continue;
 				if (col.Intersect(ray, out float dist) && dist <= maxDistance)
-					hits.Add(new RaycastHit { collider = col, distance = dist, point = ray.origin + ray.direction * dist });
+					hits.Add(new RaycastHit { collider = col, distance = dist });
 			}
 			return hits.ToArray();
 		}

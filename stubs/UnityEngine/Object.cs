@@ -18,13 +18,12 @@ namespace UnityEngine
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object o) { return o is Object u ? this == u : o == null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		/// <summary>Destroys at once: OnDestroy runs and the object compares equal to null from then on.</summary>
-		public static void Destroy(Object obj, float t = 0f)
+		public static void Destroy(Object obj)
 		{
 			if (IsNull(obj)) return;
 			if (obj is GameObject go) go.DestroyGameObject();
@@ -211,22 +210,11 @@ namespace UnityEngine
 			return co;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			var m = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return StartCoroutine((IEnumerator)m.Invoke(this, null));
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine == null) return;
 			routine.done = true;
 			coroutines.Remove(routine);
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (var co in coroutines.Where(c => c.Routine == routine).ToArray()) StopCoroutine(co);
 		}
 
 		public void StopAllCoroutines()

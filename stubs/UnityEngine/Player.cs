@@ -151,11 +151,6 @@ namespace UnityEngine
 	{
 		public static int width { get { return Player.ScreenWidth; } }
 		public static int height { get { return Player.ScreenHeight; } }
-		public static void SetResolution(int width, int height, bool fullscreen)
-		{
-			Player.ScreenWidth = width;
-			Player.ScreenHeight = height;
-		}
 	}
 
 	public static class Input
@@ -197,7 +192,7 @@ namespace UnityEngine
 
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
@@ -206,8 +201,8 @@ namespace UnityEngine
 		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese,
 		Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian,
 		Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish,
-		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+		Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { Escape = 27 }
 }

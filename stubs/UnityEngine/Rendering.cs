@@ -42,8 +42,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Material(Shader shader) { this.shader = shader; }
-		public Shader shader { get; set; }
+		public Material(Shader shader) { }
 		public Texture mainTexture { get; set; }
 		public bool SetPass(int pass) { return true; }
 	}

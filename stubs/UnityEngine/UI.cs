@@ -17,7 +17,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
 		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
 	}
 
@@ -25,14 +24,13 @@ namespace UnityEngine.Events
 	{
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
 		public void Invoke(T0 arg0) { foreach (var l in listeners.ToArray()) l(arg0); }
 	}
 }
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceOverlay }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum HorizontalWrapMode { Wrap, Overflow }
 	public enum VerticalWrapMode { Truncate, Overflow }
@@ -41,7 +39,6 @@ namespace UnityEngine
 	public sealed class Canvas : Behaviour
 	{
 		public RenderMode renderMode { get; set; }
-		public int sortingOrder { get; set; }
 	}
 
 	public sealed class CanvasRenderer : Component
@@ -75,18 +72,17 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	public enum CanvasUpdate { Prelayout, Layout, PostLayout, PreRender, LatePreRender }
+	public enum CanvasUpdate { PreRender = 3 }
 
 	public class VertexHelper
 	{
-		public int currentVertCount { get; private set; }
-		public void Clear() { currentVertCount = 0; }
+		public void Clear() { }
 	}
 
 	public class CanvasScaler : Behaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
+		public enum ScaleMode { ScaleWithScreenSize = 1 }
+		public enum ScreenMatchMode { MatchWidthOrHeight }
 		public ScaleMode uiScaleMode { get; set; }
 		public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
 		public ScreenMatchMode screenMatchMode { get; set; }

@@ -32,11 +32,11 @@ namespace Talmenix.StandIn
 		/// <summary>The proxy address clients use, e.g. for HttpClient.DefaultProxy.</summary>
 		public string ProxyUrl { get { return "http://127.0.0.1:" + Port; } }
 
-		public VendorServer(string folder, string domainListJson, int port = 0)
+		public VendorServer(string folder, string domainListJson)
 		{
 			this.folder = folder;
 			this.domainListJson = domainListJson;
-			listener = new TcpListener(IPAddress.Loopback, port);
+			listener = new TcpListener(IPAddress.Loopback, 0);
 		}
 
 		public void Start()
