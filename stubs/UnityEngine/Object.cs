@@ -265,11 +265,9 @@ namespace UnityEngine
 		object waitingFor;
 		float waitUntil;
 		internal bool done;
-		internal IEnumerator Routine { get; private set; }
 
 		internal Coroutine(IEnumerator routine)
 		{
-			Routine = routine;
 			stack.Push(routine);
 		}
 
