@@ -102,7 +102,7 @@ namespace Talmenix.Tests
 			KeyChainPrefs.SetKeyChain("k", "v");
 			KeyChainPrefs.SetKeyChain("k", "v");
 			Assert.Equal("v j1 j1", KeyChainPrefs.GetKeyChain("k") + " " + KeyChainPrefs.GetKeyChain("1") + " " + KeyChainPrefs.GetKeyChain("1"));
-			KeyChainPrefs.DeleteKeyChain("k");
+			KeyChainPrefs.ClearCache();
 			KeyChainPrefs.DeleteKeyChain("k");
 			Assert.Equal("setKeyChain(k,v);getKeyChain(1);deleteKeyChain(k)", SwitchTests.Sent("checkSelfPermission,currentActivity"));
 

@@ -42,9 +42,8 @@ namespace Talmenix.Product
 				Talmenix.Uno.AppSettings.Current.DeleteKey (key);
 				return;
 			}
-			if (DeleteCache (key)) {
-				DeleteKeychain (key);
-			}
+			DeleteCache (key);
+			DeleteKeychain (key);
 		}
 
 		static bool DeleteCache (string key)
