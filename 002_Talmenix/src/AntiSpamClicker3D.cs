@@ -69,6 +69,9 @@ public class AntiSpamClicker3D: MonoBehaviour {
                 }
                 isMouseDown = false;
             }
+            else if (Input.GetMouseButtonUp(0)) {
+                isMouseDown = false;
+            }
         }
     }
 }

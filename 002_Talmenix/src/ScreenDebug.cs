@@ -53,9 +53,9 @@ public class ScreenDebug : MonoSingleton<ScreenDebug> {
                 _debugList = new List<string>();
             }
 
-            // One line is removed before adding, so up to _count + 1 lines are kept. Example: a
-            // count of 3 shows 4 lines.
-            if (_debugList.Count > _count) {
+            // One line is removed before adding, so up to _count lines are kept, and at least one.
+            // Example: a count of 3 shows 3 lines.
+            if (_debugList.Count >= _count && _debugList.Count > 0) {
                 _debugList.RemoveAt(0);
             }
             _debugList.Add(s);

@@ -16,6 +16,9 @@ public class UIScreenBoundary : MonoBehaviour {
 
     void CheckBoundary() {
         Canvas canvas = GetComponentInParent<Canvas>();
+        if (canvas == null) {
+            return;
+        }
         RectTransform rt = this.GetRectTransform();
         RectTransform canvasRt = canvas.GetRectTransform();
 

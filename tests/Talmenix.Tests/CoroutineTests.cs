@@ -42,6 +42,9 @@ namespace Talmenix.Tests
 			Player.Frame();
 			Assert.Equal(stopped, s[0]);
 			Assert.Equal(2, again[0]);
+			// The pooled script runs the new routine under a new id: the old one stops nothing.
+			EasyCoroutine.Ins.StopCoroutine(id);
+			Assert.True(script.enabled);
 			Assert.Single(EasyCoroutine.Ins.GetComponents<EasyCoroutineScript>());
 		}
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -72,6 +73,14 @@ namespace Talmenix.Tests
 			Assert.Equal("b", Download(domains));
 			Assert.Equal(B, Common.CommonBaseUrlName);
 			Assert.Equal(cached, File.ReadAllText(domainJson));
+
+			// Two requests for one file while the list is still loading: the file arrives and nothing throws.
+			File.Delete(domainJson);
+			Player.Logs.Clear();
+			domains.DownloadFromUrlCombine(new PackageDownloader(), "pkg.bin");
+			Assert.Equal("b", Download(domains));
+			Assert.True(Until(() => Player.Logs.Count(l => l.Contains("获取域名json成功")) == 2));
+			Assert.DoesNotContain(Player.Logs, l => l.StartsWith("Exception: "));
 		}
 
 		[Fact]
@@ -83,6 +92,11 @@ namespace Talmenix.Tests
 			Assert.Equal("a", Download(domains));
 			Assert.Equal(A, TalmenixSigner.NowStandbyDomainUrl);
 			Assert.Equal(List, File.ReadAllText(domainJson));
+			// The forced pick stays: a list of only the remembered domain keeps it, an empty list falls back to it.
+			TalmenixSigner.jsonData = new DomainJsonData("{\"data\":[{\"domian\":[\"" + A + "\"]}]}");
+			Assert.Equal("a", Download(domains));
+			TalmenixSigner.jsonData = new DomainJsonData("{\"data\":[{\"domian\":[]}]}");
+			Assert.Equal("a", Download(domains));
 
 			File.WriteAllText(domainJson, "{\"data\":[{\"domian\":[\"" + B + "\"]}]}");
 			server.Stop();

@@ -79,7 +79,7 @@ namespace Talmenix.Tests
 			ScreenDebug.SetMaximumMessageCount(2);
 			foreach (var s in new[] { "a", "b", "c", "d" }) ScreenDebug.Log(s);
 			var shown = typeof(ScreenDebug).GetField("_debugString", BindingFlags.NonPublic | BindingFlags.Instance);
-			Assert.Equal("b\nc\nd\n", shown.GetValue(ScreenDebug.Ins));
+			Assert.Equal("c\nd\n", shown.GetValue(ScreenDebug.Ins));
 			Assert.Contains("Log: d", Player.Logs);
 		}
 
@@ -124,7 +124,7 @@ namespace Talmenix.Tests
 			var worn = body.GetComponent<SkinnedMeshRenderer>();
 			Assert.Equal(3, worn.sharedMesh.vertices.Length);
 			Assert.Equal("shirt", worn.sharedMesh.name);
-			Assert.Same(arm.transform, worn.bones.Single());
+			Assert.Equal(new[] { arm.transform, skin.bones[1] }, worn.bones);
 			Assert.Same(skin.sharedMaterials[0], worn.materials.Single());
 
 			var small = ImageResizeHD.Process(new Texture2D(1024, 512), 256, 128);

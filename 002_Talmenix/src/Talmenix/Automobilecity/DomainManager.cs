@@ -217,6 +217,9 @@ namespace Talmenix.Automobilecity
             standbyDomainCount = TalmenixSigner.jsonData.datas.domains.Count - 1;
             if (TalmenixSigner.jsonData.datas.domains.Count == 0)
             {
+                // As when the list first loads empty: the remembered domain serves.
+                realUrlList[filename] = TalmenixSigner.NowStandbyDomainUrl;
+                action.Invoke();
                 return;
             }
             else
@@ -234,11 +237,10 @@ namespace Talmenix.Automobilecity
                     else
                     {
                         // The remembered domain is kept only if it lacks ".org" and the list holds
-                        // an entry different from it. Otherwise the URL stays empty, e.g. for a
-                        // one-entry list equal to the standby.
+                        // it. Otherwise the URL stays empty.
                         for (int i = 0; i < TalmenixSigner.jsonData.datas.domains.Count; i++)
                         {
-                            if (TalmenixSigner.jsonData.datas.domains[i] != TalmenixSigner.NowStandbyDomainUrl && !TalmenixSigner.NowStandbyDomainUrl.Contains(".org"))
+                            if (TalmenixSigner.jsonData.datas.domains[i] == TalmenixSigner.NowStandbyDomainUrl && !TalmenixSigner.NowStandbyDomainUrl.Contains(".org"))
                             {
                                 realUrlList[filename] = TalmenixSigner.NowStandbyDomainUrl;
                             }
@@ -364,7 +366,12 @@ namespace Talmenix.Automobilecity
             {
                 Action callBackDelegate = delegate ()
                 {
-                    string realURl = realUrlList[filename];
+                    string realURl;
+                    // An earlier request for the same file has taken the entry and started its download.
+                    if (!realUrlList.TryGetValue(filename, out realURl))
+                    {
+                        return;
+                    }
                     // The entry is read before removal, so the downloader works on the local copy.
                     ClearRealUrlList(filename);
                     List<string> urlList = new List<string>();

@@ -40,8 +40,8 @@ namespace Talmenix.Uno
 				}
 				return data;
 			}
-			catch{
-				Debug.LogError("加载assets资源的时候 LoadFile Error");
+			catch (System.Exception e){
+				Debug.LogError("加载assets资源的时候 LoadFile Error " + e);
 			}
 			
 			Debug.Log("LoadFile is null");

@@ -104,19 +104,19 @@ namespace Talmenix.Uno
 
 		private bool TryGetMatchesByProtocol(string protocol,out string bundleName,out string fileName)
 		{
-			var match = Regex.Match(protocol, AM_PROTOCOL_MATCHING_PATTERN);
+			var match = Regex.Match(protocol, AM2_PROTOCOL_MATCHING_PATTERN);
 			if (match.Success)
-			{
-				bundleName = match.Groups[1].Value;
-				fileName   = match.Groups[2].Value;
-				return true;
-			}
-
-			match = Regex.Match(protocol, AM2_PROTOCOL_MATCHING_PATTERN);
-			if(match.Success)
 			{
 				bundleName = match.Groups[2].Value;
 				fileName   = match.Groups[3].Value;
+				return true;
+			}
+
+			match = Regex.Match(protocol, AM_PROTOCOL_MATCHING_PATTERN);
+			if(match.Success)
+			{
+				bundleName = match.Groups[1].Value;
+				fileName   = match.Groups[2].Value;
 				return true;
 			}
 

@@ -73,6 +73,8 @@ namespace Talmenix.Uno
 
 		public void Enable()
 		{
+			// A script taken again from the pool runs under a new id, so the old one stops nothing.
+			ID = ++__ID__;
 			enabled = true;
 		}
 	}

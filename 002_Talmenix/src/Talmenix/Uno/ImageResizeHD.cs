@@ -35,6 +35,8 @@ namespace Talmenix.Uno
 			outTexture.ReadPixels(new Rect(0, 0, outTexture.width, outTexture.height), 0,0);
 			outTexture.Apply();
 		    RenderTexture.active = null;
+		    Object.Destroy(m);
+		    Object.Destroy(rtt);
 		    return outTexture;
         }
 	}

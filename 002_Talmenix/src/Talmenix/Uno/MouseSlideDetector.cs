@@ -61,9 +61,9 @@ namespace Talmenix.Uno
 				return true;
 			}
 
-			if (deltaAngle - this.AngleTolerance < -180.0f)
+			if (Mathf.Abs(this.dirAngle - deltaAngle) > 180.0f)
 			{
-				deltaAngle += 360.0f;
+				deltaAngle += deltaAngle < 0 ? 360.0f : -360.0f;
 				if (Mathf.Abs(this.dirAngle - deltaAngle) < this.AngleTolerance)
 				{
 					return true;

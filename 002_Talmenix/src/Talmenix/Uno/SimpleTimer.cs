@@ -35,7 +35,8 @@ namespace Talmenix.Uno
 			{
 				if (this.Time == 0)
 				{
-					return 0;
+					// A zero-time timer is done once it has fired.
+					return this.TriggerTimes > 0 ? 1 : 0;
 				}
 				return this.currentTime / this.Time;
 			}

@@ -82,6 +82,11 @@ namespace Talmenix.Uno
 			var idx = items.Count;
 			while (idx-- > 0)
 			{
+				// A callback may have removed several timers.
+				if (idx >= items.Count)
+				{
+					continue;
+				}
 				var item = items[idx];
 				// 自动处理引用对象为null和销毁的状况
 				if (item.refObject == null || item.timer.Completed || ((item.refObject is UnityEngine.Object) && (item.refObject as UnityEngine.Object) == null))

@@ -53,16 +53,19 @@ namespace Talmenix.Uno
                 //找相应的bone
                 for (int j = 0; j < skm.bones.Length; j++)
                 {
+                    Transform bone = skm.bones[j];
                     for (int n = 0; n < BodyBones.Length; n++)
                     {
                         // The first body transform with the same name wins. A bone name with no
-                        // match adds nothing.
+                        // match keeps the cloth's own bone, so the bones stay in line with the
+                        // mesh's bone weights.
                         if (skm.bones[j].name == BodyBones[n].name)
                         {
-                            listBones.Add(BodyBones[n]);
+                            bone = BodyBones[n];
                             break;
                         }
                     }
+                    listBones.Add(bone);
                 }
             }
 
@@ -76,7 +79,7 @@ namespace Talmenix.Uno
             // mergeSubMeshes false keeps separate submeshes for separate materials; useMatrices
             // false ignores the source transforms.
             sm.sharedMesh.CombineMeshes(combineInstances.ToArray(),false,false);
-            sm.sharedMesh.name = cloth[0].name;
+            sm.sharedMesh.name = System.Array.Find(cloth, c => c != null).name;
             sm.bones = listBones.ToArray();
             sm.materials = listmeat.ToArray();
         }

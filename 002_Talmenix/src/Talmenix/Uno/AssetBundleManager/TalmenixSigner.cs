@@ -191,6 +191,8 @@ namespace Talmenix.Uno.AssetBundleManager
                     }
 
                     trueUrl = urlNode.Value;
+                    // 关闭response
+                    response.Close();
                 }
                 else
                 {
