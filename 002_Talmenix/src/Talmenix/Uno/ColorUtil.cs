@@ -144,10 +144,10 @@ namespace Talmenix.Uno
 
                         uint br = (b & rMask) >> 16;
                         uint bg = (b & gMask) >> 8;
-                        uint lornerex = (b & bMask);
+                        uint bb = (b & bMask);
                         uint ba = (b & aMask) >> 24;
                         return UintColorSimilar(ar, ag, ab, aa,
-                            br, bg, lornerex, ba,
+                            br, bg, bb, ba,
                             diff);
                     }
                 case Format.RGBA:
@@ -164,10 +164,10 @@ namespace Talmenix.Uno
 
                         uint br = (b & rMask) >> 24;
                         uint bg = (b & gMask) >> 16;
-                        uint lornerex = (b & bMask) >> 8;
+                        uint bb = (b & bMask) >> 8;
                         uint ba = (b & aMask);
                         return UintColorSimilar(ar, ag, ab, aa,
-                            br, bg, lornerex, ba,
+                            br, bg, bb, ba,
                             diff);
                     }
                 // Alpha is passed as 0 for both colours, so for RGB only red, green and blue count
@@ -184,9 +184,9 @@ namespace Talmenix.Uno
 
                         uint br = (b & rMask) >> 16;
                         uint bg = (b & gMask) >> 8;
-                        uint lornerex = (b & bMask);
+                        uint bb = (b & bMask);
                         return UintColorSimilar(ar, ag, ab, 0,
-                            br, bg, lornerex, 0,
+                            br, bg, bb, 0,
                             diff);
                     }
             }
@@ -195,7 +195,7 @@ namespace Talmenix.Uno
         /// <summary>
         /// All eight arguments are expected in the 0..255 range.
         /// </summary>
-        private static bool UintColorSimilar(uint ar, uint ag, uint ab, uint aa, uint br, uint bg, uint lornerex, uint ba, int diff)
+        private static bool UintColorSimilar(uint ar, uint ag, uint ab, uint aa, uint br, uint bg, uint bb, uint ba, int diff)
         {
             uint temp = 0;
 
@@ -203,11 +203,11 @@ namespace Talmenix.Uno
             // below stays non-negative and cannot wrap.
             if (ar < br) { temp = ar; ar = br; br = temp; }
             if (ag < bg) { temp = ag; ag = bg; bg = temp; }
-            if (ab < lornerex) { temp = ab; ab = lornerex; lornerex = temp; }
+            if (ab < bb) { temp = ab; ab = bb; bb = temp; }
             if (aa < ba) { temp = aa; aa = ba; ba = temp; }
             // Sum of absolute per-channel differences, at most 4*255 = 1020, so converting it to
             // int for the comparison stays exact.
-            return (ar - br + ag - bg + ab - lornerex + aa - ba) < diff;
+            return (ar - br + ag - bg + ab - bb + aa - ba) < diff;
         }
 
         /// <summary>
