@@ -11,9 +11,9 @@ namespace Talmenix {
         /// take seconds instead. The layer defaults to 0, not Animator's -1, so only the base layer
         /// is targeted.
         /// </summary>
-        public static void CrossFade(this Animator[] anims, string stateName, float transitionDuraiton, int layer = 0, float normalizedTime = 0f) {
+        public static void CrossFade(this Animator[] anims, string stateName, float transitionDuration, int layer = 0, float normalizedTime = 0f) {
             foreach (Animator anim in anims) {
-                anim.CrossFade(stateName, transitionDuraiton, layer, normalizedTime);
+                anim.CrossFade(stateName, transitionDuration, layer, normalizedTime);
             }
         }
 
@@ -21,9 +21,9 @@ namespace Talmenix {
         /// The int overloads take Animator.StringToHash values, which avoids hashing the name on
         /// every call.
         /// </summary>
-        public static void CrossFade(this Animator[] anims, int stateNameHash, float transitionDuraiton, int layer = 0, float normalizedTime = 0f) {
+        public static void CrossFade(this Animator[] anims, int stateNameHash, float transitionDuration, int layer = 0, float normalizedTime = 0f) {
             foreach (Animator anim in anims) {
-                anim.CrossFade(stateNameHash, transitionDuraiton, layer, normalizedTime);
+                anim.CrossFade(stateNameHash, transitionDuration, layer, normalizedTime);
             }
         }
 

@@ -14,7 +14,7 @@ namespace Talmenix.Automobilecity
     {
         /// <summary>
         /// Chosen server per package file name. An empty string means no server has been picked
-        /// yet, and both the callbacks and GetUrlIsFaile treat it that way. The indexer throws for
+        /// yet, and both the callbacks and GetUrlIsFailed treat it that way. The indexer throws for
         /// unknown names, so DownloadFromUrlCombine must register a name first.
         /// </summary>
         static Dictionary<string, string> realUrlList = new Dictionary<string, string>();
@@ -366,18 +366,18 @@ namespace Talmenix.Automobilecity
             {
                 Action callBackDelegate = delegate ()
                 {
-                    string realURl;
+                    string realUrl;
                     // An earlier request for the same file has taken the entry and started its download.
-                    if (!realUrlList.TryGetValue(filename, out realURl))
+                    if (!realUrlList.TryGetValue(filename, out realUrl))
                     {
                         return;
                     }
                     // The entry is read before removal, so the downloader works on the local copy.
                     ClearRealUrlList(filename);
                     List<string> urlList = new List<string>();
-                    urlList.Add(realURl);
+                    urlList.Add(realUrl);
                     // Process-wide base URL; whichever callback runs last sets it.
-                    Common.CommonBaseUrlName = realURl;
+                    Common.CommonBaseUrlName = realUrl;
 
                     List<string> fileNameList = new List<string>();
                     fileNameList.Add(filename);
@@ -411,7 +411,7 @@ namespace Talmenix.Automobilecity
         /// <summary>
         /// True when the file has no entry or its URL is empty.
         /// </summary>
-        static bool GetUrlIsFaile(string filename)
+        static bool GetUrlIsFailed(string filename)
         {
             if (realUrlList.ContainsKey(filename))
             {

@@ -39,7 +39,7 @@ namespace Talmenix.Uno
             // No inactive flag here, so only active body transforms can match a bone.
             Transform[] BodyBones = playerBody.GetComponentsInChildren<Transform>();
             List<CombineInstance> combineInstances = new List<CombineInstance>();
-            List<Material> listmeat=new List<Material>();
+            List<Material> listMaterials=new List<Material>();
             List<Transform> listBones = new List<Transform>();
             for (int i = 0; i < listClothSke.Count; i++)
             {
@@ -48,7 +48,7 @@ namespace Talmenix.Uno
                 ci.mesh = skm.sharedMesh;
                 combineInstances.Add(ci);
 
-                listmeat.AddRange(skm.sharedMaterials);
+                listMaterials.AddRange(skm.sharedMaterials);
 
                 //找相应的bone
                 for (int j = 0; j < skm.bones.Length; j++)
@@ -81,7 +81,7 @@ namespace Talmenix.Uno
             sm.sharedMesh.CombineMeshes(combineInstances.ToArray(),false,false);
             sm.sharedMesh.name = System.Array.Find(cloth, c => c != null).name;
             sm.bones = listBones.ToArray();
-            sm.materials = listmeat.ToArray();
+            sm.materials = listMaterials.ToArray();
         }
     }
 }
