@@ -6,7 +6,7 @@ namespace Talmenix.Uno
 	{
 		public static bool TryResolveProtocol(string protocol, out string codeName, out string bundleName, out string fileName)
 		{
-			Match match = Regex.Match(protocol, "am://(.+?)/(.+?)/(.+)");
+			Match match = Regex.Match(protocol, AudioAssetBundleUtil.AM2_PROTOCOL_MATCHING_PATTERN);
 			if (match.Success)
 			{
 				codeName = match.Groups[1].Value;
@@ -16,7 +16,7 @@ namespace Talmenix.Uno
 			}
 			// Reached only when the key has one slash after the scheme. The module is then left
 			// null for the caller to fill.
-			match = Regex.Match(protocol, "am://(.+?)/(.+)");
+			match = Regex.Match(protocol, AudioAssetBundleUtil.AM_PROTOCOL_MATCHING_PATTERN);
 			if (match.Success)
 			{
 				codeName = null;

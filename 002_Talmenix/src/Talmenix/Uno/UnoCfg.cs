@@ -32,7 +32,7 @@ namespace Talmenix.Uno
 				Type loaderType = null;
 				if (loaderTypes.Count() > 1)
 				{
-					loaderType = loaderTypes.Where(a => a.Name != "DefaultUnoCfgLoader").FirstOrDefault();
+					loaderType = loaderTypes.Where(a => a.Name != nameof(DefaultUnoCfgLoader)).FirstOrDefault();
 				}
 
 				if (loaderType == null)
@@ -70,10 +70,10 @@ namespace Talmenix.Uno
 				{
 					_ini = new IniData();
 				}
-				Debug.Log($"sections:" + _ini.Sections.Count);
-				if (_ini.Sections["app"] != null)
+				Debug.Log("sections:" + _ini.Sections.Count);
+				if (_ini.Sections[AppClass.SECTION_NAME] != null)
 				{
-					Debug.Log($"entries:" + _ini.Sections["app"].Count);
+					Debug.Log("entries:" + _ini.Sections[AppClass.SECTION_NAME].Count);
 				}
 				else
 				{
