@@ -76,10 +76,6 @@ public sealed class BasicEntry : LazyEasyAccess<BasicEntry> {
     /// <returns></returns>
     public NetworkReachability InternetReachability()
     {
-        if (Application.isEditor)
-        {
-            return Application.internetReachability;
-        }
         return Application.internetReachability;
     }
 }

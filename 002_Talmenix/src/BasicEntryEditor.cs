@@ -1,4 +1,3 @@
-using UnityEngine;
 using Talmenix.Uno;
 
 /// <summary>
@@ -11,38 +10,26 @@ public sealed class BasicEntryEditor : LazyEasyAccess<BasicEntryEditor> {
     /// </summary>
     /// <returns></returns>
     public bool IsOrientationPortrait() {
-        if (Application.isEditor) {
-        }
         return false;
     }
 
     public string ProjectRoot() {
-        if (Application.isEditor) {
-        }
         return null;
     }
 
     public string AssetDatabaseRelativePath(string absPath) {
-        if (Application.isEditor) {
-        }
         return null;
     }
 
     public string UnoRootDir() {
-        if (Application.isEditor) {
-        }
         return null;
     }
 
     public string UnoSecretDir() {
-        if (Application.isEditor) {
-        }
         return null;
     }
 
     public bool IsInBatchMode() {
-        if (Application.isEditor) {
-        }
         return false;
     }
 }

@@ -9,7 +9,6 @@ namespace Talmenix.Uno
     /// </summary>
     public interface IAppSettingsProvider
     {
-        // Methods
         event EventHandler OnSave;
 
         bool Load(AppSettingsPersistantProvider provider);

@@ -8,7 +8,6 @@ namespace Talmenix.Uno
     /// <typeparam name="T">对象类型。</typeparam>
     public interface IObjectPool<T>
     {
-        // Methods
         T Get();
         /// <summary>
         /// Set returns a bool, so a pool can turn an object away.

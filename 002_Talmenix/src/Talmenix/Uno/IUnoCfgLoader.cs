@@ -7,7 +7,6 @@ namespace Talmenix.Uno
     /// </summary>
     public interface IUnoCfgLoader
     {
-        // Methods
         string Load();
     }
 }

@@ -20,11 +20,7 @@ namespace Talmenix.Uno
 
 		public UnoCfg()
 		{
-			if (Application.isEditor)
-			{
-
-			}
-			else
+			if (!Application.isEditor)
 			{
 				// Any IUnoCfgLoader other than DefaultUnoCfgLoader found in the loaded assemblies
 				// takes precedence. With only one candidate, the default is used.
