@@ -13,7 +13,7 @@ namespace Talmenix.Uno
 		public AudioManifestManagerV2()
 		{
 			IAudioManifestLoader loader = BasicEntry.Ins.IsAndroidPlatform()
-				? (IAudioManifestLoader)new AndroidManifestLoader()
+				? new AndroidManifestLoader()
 				: new FileManifestLoader();
 			var bytes = loader.Load(AudioAssetBundleUtil.GetABPath("~" + AudioAssetBundleUtil.DEFAULT_ROOT,
 				AudioAssetBundleUtil.AUDIO_MANIFEST_FILE_NAME));
