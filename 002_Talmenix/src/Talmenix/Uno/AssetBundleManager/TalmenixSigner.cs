@@ -215,7 +215,7 @@ namespace Talmenix.Uno.AssetBundleManager
             ulong expires;
             string signature;
 
-            string url = Encrypt(resourcePath, out accessKey, out expires, out signature, seconds);
+            Encrypt(resourcePath, out accessKey, out expires, out signature, seconds);
 
             WWWForm form = new WWWForm();
             form.AddField("AccessKey", accessKey);
@@ -227,17 +227,15 @@ namespace Talmenix.Uno.AssetBundleManager
 
         public static WWW GetDomainUrl()
         {
-            int platform = 2;
             WWWForm form = new WWWForm();
-            form.AddField("platform", platform);
+            form.AddField("platform", 2);
             return new WWW(getDomainUrl, form);
         }
 
         public static WWW GetStandbyDomainUrl()
         {
-            int platform = 2;
             WWWForm form = new WWWForm();
-            form.AddField("platform", platform);
+            form.AddField("platform", 2);
             return new WWW(getStandbyDomainUrl, form);
         }
         public static int DownLoadFaileTestValue = 0;
