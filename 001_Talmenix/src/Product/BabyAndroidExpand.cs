@@ -42,7 +42,7 @@ namespace Talmenix.Product
             }
             // The result is the Android permission check code passed through unchanged; the editor
             // always reports 0.
-            return Talmenix.Uno.Internal.Activity.CheckSelfPermission("android.permission.WRITE_EXTERNAL_STORAGE");
+            return Talmenix.Uno.Internal.Activity.CheckSelfPermission(PermissionStrings.EXTERNAL_STORAGE);
         }
 
         public static void InstallApp(string path)

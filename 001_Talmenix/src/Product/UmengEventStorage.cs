@@ -202,8 +202,8 @@ namespace Talmenix.Product
       // does not treat an empty string as default, unlike LeftLogoExposureDomestic.
       if (data.MediaAge != null)
       {
-        // MediaType "2" (ALL_AGE) is keyed as all-age, so age lookup is skipped.
-        if (!data.MediaType.Equals("2"))
+        // MediaType ALL_AGE is keyed as all-age, so age lookup is skipped.
+        if (!data.MediaType.Equals(BabyAdMediaType.ALL_AGE))
         {
           str = UmengStringHelper.GetAdAgeString(data.MediaAge);
         }
@@ -298,7 +298,7 @@ namespace Talmenix.Product
       }
       else
       {
-        if (data.MediaType != "2")
+        if (data.MediaType != BabyAdMediaType.ALL_AGE)
         {
           str = UmengStringHelper.GetAdAgeString(data.MediaAge);
         }
@@ -534,7 +534,7 @@ namespace Talmenix.Product
         }
         else
         {
-          if ("2".Equals(data.MediaType))
+          if (BabyAdMediaType.ALL_AGE.Equals(data.MediaType))
           {
             str = "通龄";
           }
