@@ -15,40 +15,40 @@ namespace Talmenix.Product
     public static void CopyRightEvent(string state)
     {
       Dictionary<string, string> dic = new Dictionary<string, string>();
-      string str = UmengStringHelper.internetStateValue;
-      string str2 = string.Empty;
+      string netState = UmengStringHelper.internetStateValue;
+      string mediaState = string.Empty;
       // When the startup switch is off, the key becomes the fixed switch-off marker instead of the
       // network state. The reason methods compare against this exact string.
       if (!SharedPreferences.GetStartupState())
       {
-        str2 = "关闭自媒体";
+        mediaState = "关闭自媒体";
       }
       else
       {
-        str2 = str;
+        mediaState = netState;
       }
 
       // The international branch keys the dictionary by network state. The domestic branch keys it
-      // by str2 but never sends dic.
+      // by mediaState but never sends dic.
       if (BasicEntryInternalExt.IsChannelInternational(BasicEntry.Ins))
       {
-        dic.Add(str, UmengStringHelper.LanguageSwitch());
+        dic.Add(netState, UmengStringHelper.LanguageSwitch());
         Analytics.Event("a82e387f2bc044278ae68a3550d7d01a", dic);  
-        CopyRightAppearReason_International(str, str2);
+        CopyRightAppearReason_International(netState, mediaState);
       }
       else
       {
         if (BasicEntry.Ins.IsAndroidPlatform())
         {
-          dic.Add(str2, "安卓");
+          dic.Add(mediaState, "安卓");
         }
 
         else
         {
-          dic.Add(str2, UmengStringHelper.isiOSForKids);
+          dic.Add(mediaState, UmengStringHelper.isiOSForKids);
         }
 
-        CopyRightAppearReason_Domestic(str, str2, state);
+        CopyRightAppearReason_Domestic(netState, mediaState, state);
       }
     }
 
@@ -57,65 +57,65 @@ namespace Talmenix.Product
     /// Reasons are checked in priority order: no WIFI, then startup switch off, then portrait. If
     /// none match, an empty reason is sent.
     /// </summary>
-    public static void CopyRightAppearReason_International(string net, string var)
+    public static void CopyRightAppearReason_International(string net, string mediaState)
     {
-      string tempForIOS = string.Empty;
+      string reason = string.Empty;
 
       // Reasons match only the exact "WIFI" string from internetStateValue, so any other network
       // value counts as no wifi.
       if (!net.Equals("WIFI"))
       {
-        tempForIOS = "无wifi";
+        reason = "无wifi";
       }
-      else if (var.Equals("关闭自媒体"))
+      else if (mediaState.Equals("关闭自媒体"))
       {
-        tempForIOS = "关闭自媒体开关";
+        reason = "关闭自媒体开关";
       }
       else if (BasicEntry.Ins.IsPortrait())
       {
-        tempForIOS = "竖屏";
+        reason = "竖屏";
       }
 
-      Analytics.Event("EE221054D67B28E4E81F29FAD8256927", tempForIOS);    
+      Analytics.Event("EE221054D67B28E4E81F29FAD8256927", reason);    
     }
 
     /// <summary>
     /// Same priority as the international version, with a caller-supplied handwrite state checked
     /// before portrait. A non-empty state wins over orientation.
     /// </summary>
-    public static void CopyRightAppearReason_Domestic(string net, string var, string handwriteState)
+    public static void CopyRightAppearReason_Domestic(string net, string mediaState, string handwriteState)
     {
-      string tempForAndroid = string.Empty;
+      string reason = string.Empty;
       if (!net.Equals("WIFI"))
       {
-        tempForAndroid = "无wifi";
+        reason = "无wifi";
       }
-      else if (var.Equals("关闭自媒体"))
+      else if (mediaState.Equals("关闭自媒体"))
       {
-        tempForAndroid = "关闭自媒体开关";
+        reason = "关闭自媒体开关";
       }
       else if (!string.IsNullOrEmpty(handwriteState))
       {
-        tempForAndroid = handwriteState;
+        reason = handwriteState;
       }
       else if (BasicEntry.Ins.IsPortrait())
       {
-        tempForAndroid = "竖屏";
+        reason = "竖屏";
       }
 
       // The key combines channel kind and network state, for example "跳转渠道_WIFI".
-      string Key = string.Empty;
+      string key = string.Empty;
       if (UmengStringHelper.isTurnChannel())
       {
-        Key += "跳转渠道";
+        key += "跳转渠道";
       }
       else
       {
-        Key += "非跳转渠道";
+        key += "非跳转渠道";
       }
 
-      Key += "_" + UmengStringHelper.internetStateValue;
-      Analytics.Event("1EA67A5C5EF170FCD61A836A33586831", Key, tempForAndroid);  
+      key += "_" + UmengStringHelper.internetStateValue;
+      Analytics.Event("1EA67A5C5EF170FCD61A836A33586831", key, reason);  
     }
 
     /// <summary>
@@ -142,14 +142,14 @@ namespace Talmenix.Product
     {
       // The Aiolos event fires before any channel check, so it is recorded for every bus click.
       Analytics.onEvent4Aiolos("01C1F9B0-04AE-CD0F-417B-60312BE46E44");
-      string str = UmengStringHelper.GetDataKidsOffWifi();
+      string state = UmengStringHelper.GetDataKidsOffWifi();
       if (BasicEntryInternalExt.IsChannelInternational(BasicEntry.Ins))
       {
-        Analytics.Event("88F8231411FE59877250434F6C0481F4", str, UmengStringHelper.LanguageSwitch());  
+        Analytics.Event("88F8231411FE59877250434F6C0481F4", state, UmengStringHelper.LanguageSwitch());  
       }
       else
       {
-        Analytics.Event("29dac04dc1d045e3b9ef0d138a315225", str);  
+        Analytics.Event("29dac04dc1d045e3b9ef0d138a315225", state);  
       }
 
       // The extra turn-channel event is only sent off iOS. The same gate is used for exposure and
@@ -166,14 +166,14 @@ namespace Talmenix.Product
 
     public static void BusCarButtonExposureEvent()
     {
-      string str = UmengStringHelper.GetDataKidsOffWifi();
+      string state = UmengStringHelper.GetDataKidsOffWifi();
       if (BasicEntryInternalExt.IsChannelInternational(BasicEntry.Ins))
       {
-        Analytics.Event("4BDCE4D75920F81BEFAF3A923AEF98BF", str, UmengStringHelper.LanguageSwitch());  
+        Analytics.Event("4BDCE4D75920F81BEFAF3A923AEF98BF", state, UmengStringHelper.LanguageSwitch());  
       }
       else
       {
-        Analytics.Event("e0abaadd964d439b92ddafe4c4094c66", str);  
+        Analytics.Event("e0abaadd964d439b92ddafe4c4094c66", state);  
       }
 
       if (UmengStringHelper.isTurnChannel() && !BasicEntry.Ins.IsIOSPlatform())
@@ -197,7 +197,7 @@ namespace Talmenix.Product
       }
 
       Dictionary<string, string> dic = new Dictionary<string, string>();
-      string str = string.Empty;
+      string ageKey = string.Empty;
       // A null MediaAge is treated as the default image and is keyed by package name. This method
       // does not treat an empty string as default, unlike LeftLogoExposureDomestic.
       if (data.MediaAge != null)
@@ -205,14 +205,14 @@ namespace Talmenix.Product
         // MediaType ALL_AGE is keyed as all-age, so age lookup is skipped.
         if (!data.MediaType.Equals(BabyAdMediaType.ALL_AGE))
         {
-          str = UmengStringHelper.GetAdAgeString(data.MediaAge);
+          ageKey = UmengStringHelper.GetAdAgeString(data.MediaAge);
         }
         else
         {
-          str = "通龄";
+          ageKey = "通龄";
         }
 
-        dic.Add(str, data.AdID);
+        dic.Add(ageKey, data.AdID);
       }
       else
       {
@@ -289,28 +289,28 @@ namespace Talmenix.Product
       }
 
       Dictionary<string, string> dic = new Dictionary<string, string>();
-      string str = string.Empty;
-      string str2 = string.Empty;
+      string ageKey = string.Empty;
+      string id = string.Empty;
       if (string.IsNullOrEmpty(data.MediaAge))
       {
-        str2 = data.AppKey;
-        str = "默认图";
+        id = data.AppKey;
+        ageKey = "默认图";
       }
       else
       {
         if (data.MediaType != BabyAdMediaType.ALL_AGE)
         {
-          str = UmengStringHelper.GetAdAgeString(data.MediaAge);
+          ageKey = UmengStringHelper.GetAdAgeString(data.MediaAge);
         }
         else
         {
-          str = "通龄";
+          ageKey = "通龄";
         }
 
-        str2 = data.AdID;
+        id = data.AdID;
       }
 
-      dic.Add(str, str2);
+      dic.Add(ageKey, id);
       Analytics.Event("17F77EC9B8EDFFAD3BE7D799720434F8", dic);  
     }
 
@@ -318,8 +318,7 @@ namespace Talmenix.Product
     {
       if (BasicEntry.Ins.IsIOSPlatform())
       {
-        string key = UmengStringHelper.isiOSForKids;
-        Analytics.Event("4ede4d6222ac43a19f206bdd228603be", key);         
+        Analytics.Event("4ede4d6222ac43a19f206bdd228603be", UmengStringHelper.isiOSForKids);         
       }
       else if (UmengStringHelper.isTurnChannel())
       {
@@ -373,7 +372,6 @@ namespace Talmenix.Product
     {
       string key = string.Empty;
       Dictionary<string, string> dic = new Dictionary<string, string>();
-      string value = nextAppId;
       // On platforms other than Android and iOS, an empty dictionary is still sent.
       if (BasicEntry.Ins.IsAndroidPlatform())
       {
@@ -386,7 +384,7 @@ namespace Talmenix.Product
           key = UmengStringHelper.internetStateValue;
         }
 
-        dic.Add(key, value);
+        dic.Add(key, nextAppId);
       }
       //iOS判断站内是否为儿童榜
       else if (BasicEntry.Ins.IsIOSPlatform())
@@ -400,7 +398,7 @@ namespace Talmenix.Product
           key = UmengStringHelper.internetStateValue;
         }
 
-        dic.Add(key, value);
+        dic.Add(key, nextAppId);
       }
 
       Analytics.Event("9967f9794aed42a58dd669f9d0f5b84b", dic);  
@@ -437,8 +435,7 @@ namespace Talmenix.Product
       }
       else
       {
-        string str = "默认图";
-        dic.Add(str, defaultPicADkey);
+        dic.Add("默认图", defaultPicADkey);
         Analytics.Event("488cada247f640ce814cf72f51e115ff", dic);  
       }
     }
@@ -523,30 +520,30 @@ namespace Talmenix.Product
       LeftLogoExposureDomestic(data);
       if (UmengStringHelper.isTurnChannel() && !BasicEntry.Ins.IsIOSPlatform())
       {
-        string str;
-        string str2;
+        string ageKey;
+        string id;
         // Unlike LeftLogoExposureDomestic, the default image is detected here by AdType rather
         // than by an empty MediaAge.
         if (data.AdType == AdKind.DEFAULTAD)
         {
-          str = "默认图";
-          str2 = data.AppKey;
+          ageKey = "默认图";
+          id = data.AppKey;
         }
         else
         {
           if (BabyAdMediaType.ALL_AGE.Equals(data.MediaType))
           {
-            str = "通龄";
+            ageKey = "通龄";
           }
           else
           {
-            str = UmengStringHelper.GetAdAgeString(data.MediaAge);
+            ageKey = UmengStringHelper.GetAdAgeString(data.MediaAge);
           }
 
-          str2 = data.AdID;
+          id = data.AdID;
         }
 
-        Analytics.Event("86CC48DC7E10C39C01A5630FD417A9D5", str, str2);  
+        Analytics.Event("86CC48DC7E10C39C01A5630FD417A9D5", ageKey, id);  
       }
 
       SelfChannel_KidsVersion_Exposure("左下角", data.AdID, data.AppKey);
