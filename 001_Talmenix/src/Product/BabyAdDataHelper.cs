@@ -12,7 +12,7 @@ namespace Talmenix.Product
     //启动图处理广告数据
     public static BabyAdvertismentData[] StartUpData(BabyAdvertismentData[] tempData)
     {
-      BabyAdvertismentData bfinalData = null;
+      BabyAdvertismentData finalData = null;
       if (tempData == null)
       {
         Debug.LogError("StartUpData null ");
@@ -23,60 +23,60 @@ namespace Talmenix.Product
       {
         if (tempData[i].AdType == AdKind.AD)
         {
-          bfinalData = tempData[i];
+          finalData = tempData[i];
           Debug.LogError("StartUpData ad ");
           break;
         }
       }
 
-      if (bfinalData == null)
+      if (finalData == null)
       {
         for (int i = 0; i < tempData.Length; i++)
         {
           // A null MediaType throws here, so entries must carry a media type.
           if (tempData[i].MediaType.Equals(BabyAdMediaType.INDEPENDENT))
           {
-            bfinalData = tempData[i];
+            finalData = tempData[i];
             Debug.LogError("StartUpData INDEPENDENT ");
             break;
           }
         }
       }
 
-      if (bfinalData == null)
+      if (finalData == null)
       {
         for (int i = 0; i < tempData.Length; i++)
         {
           if (tempData[i].MediaType.Equals(BabyAdMediaType.ALL_AGE))
           {
-            bfinalData = tempData[i];
+            finalData = tempData[i];
             Debug.LogError("StartUpData ALL_AGE ");
             break;
           }
         }
       }
 
-      if (bfinalData == null)
+      if (finalData == null)
       {
         for (int i = 0; i < tempData.Length; i++)
         {
           if (tempData[i].MediaType.Equals(BabyAdMediaType.ONE_AGE))
           {
-            bfinalData = tempData[i];
+            finalData = tempData[i];
             Debug.LogError("StartUpData ONE_AGE ");
             break;
           }
         }
       }
 
-      if (bfinalData == null)
+      if (finalData == null)
       {
         Debug.Log("data error");
       }
 
       // Callers get a length-1 array even when the element is null, so they must check the
       // element.
-      return new BabyAdvertismentData[] {bfinalData};
+      return new BabyAdvertismentData[] {finalData};
     }
 
     //根据数据优先级，对数据进行排序

@@ -53,12 +53,12 @@ namespace Talmenix.Product
             textRect.anchorMin = imageRect.anchorMin;
             textRect.anchorMax = imageRect.anchorMax;
             textRect.pivot = imageRect.pivot;
-            Text text1 = text.AddComponent<Text>();
-            text1.text = "当前谷歌返回功能未实现!\n请参照GoogleChannelBackExample编写对应返回功能!";
-            text1.fontSize = 30;
-            text1.alignment = TextAnchor.MiddleCenter;
-            text1.color = Color.black;
-            text1.font = Resources.GetBuiltinResource<Font>("Arial.ttf");
+            Text label = text.AddComponent<Text>();
+            label.text = "当前谷歌返回功能未实现!\n请参照GoogleChannelBackExample编写对应返回功能!";
+            label.fontSize = 30;
+            label.alignment = TextAnchor.MiddleCenter;
+            label.color = Color.black;
+            label.font = Resources.GetBuiltinResource<Font>("Arial.ttf");
 
             this.warningObj = newWarningObj;
 

@@ -13,13 +13,13 @@ namespace Talmenix.Product
 				if (entry.IsAndroidPlatform () && !Application.isEditor) {
 					// On Android devices, the private file comes first, so the base paths follow
 					// it, each moved down one index.
-					string[] arr = base.FilePaths;
-					string[] arr2 = new string[arr.Length + 1];
-					arr2 [0] = ANDROID_PRIVATE_PATH;
-					for (int i = 0; i < arr.Length; i++) {
-						arr2 [i + 1] = arr [i]; 
+					string[] basePaths = base.FilePaths;
+					string[] paths = new string[basePaths.Length + 1];
+					paths [0] = ANDROID_PRIVATE_PATH;
+					for (int i = 0; i < basePaths.Length; i++) {
+						paths [i + 1] = basePaths [i]; 
 					}
-					return arr2;
+					return paths;
 				} else {
 					return base.FilePaths;
 				}
@@ -36,8 +36,8 @@ namespace Talmenix.Product
 					string filePathBak = filePath + ".bak";
 
 					if (BabyAndroid.IsExistInFilesDir (filePath)) {
-						byte[] b = BabyAndroid.ReadFromFilesDir (filePath);
-						BabyAndroid.WriteToFilesDir (filePathBak, b);
+						byte[] previousBytes = BabyAndroid.ReadFromFilesDir (filePath);
+						BabyAndroid.WriteToFilesDir (filePathBak, previousBytes);
 					}
 					// Only this path goes to the files directory and always reports success; any
 					// other path falls through to the base save.
