@@ -105,17 +105,17 @@ namespace Talmenix.Product
                 // so the end of the string comes out on the top line. With room for two words, "a
                 // b c d" gives "c d" then "a b". A single word that is too wide still forms its
                 // own line.
-                string[] v = str.Split(' ');
-                int size = v.Length;
+                string[] words = str.Split(' ');
+                int size = words.Length;
                 int i = 0;
                 while (size > 0)
                 {
                     for (; i < size; i++)
                     {
-                        string al = string.Join(" ", v, i, size - i);
-                        if (size - i == 1 || txtGen.GetPreferredWidth(al, settings) / label.pixelsPerUnit < rectWidth)
+                        string line = string.Join(" ", words, i, size - i);
+                        if (size - i == 1 || txtGen.GetPreferredWidth(line, settings) / label.pixelsPerUnit < rectWidth)
                         {
-                            lines.Add(al);
+                            lines.Add(line);
                             size = i;
                             i = 0;
                             break;

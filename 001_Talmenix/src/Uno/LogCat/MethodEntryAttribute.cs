@@ -51,12 +51,12 @@ namespace Talmenix.Uno.LogCat
 
             Assembly exec = Assembly.GetExecutingAssembly();
             // GetTypes returns non-public types too; a type that fails to load makes it throw.
-            Type[] exportedTypes = exec.GetTypes();
-            foreach (var exportedType in exportedTypes)
+            Type[] types = exec.GetTypes();
+            foreach (var type in types)
             {
                 // Only static methods declared on each type, public or not; instance methods are
                 // never collected.
-                MethodInfo[] methodInfos = exportedType.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public |
+                MethodInfo[] methodInfos = type.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Public |
                                                                    BindingFlags.NonPublic | BindingFlags.Static);
                 foreach (var methodInfo in methodInfos)
                 {
