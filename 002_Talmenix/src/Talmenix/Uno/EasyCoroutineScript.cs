@@ -7,7 +7,7 @@ namespace Talmenix.Uno
 	public class EasyCoroutineScript : MonoBehaviour
 	{
 		//used to track the ids for coroutines.
-		static uint __ID__;
+		static uint lastID;
 
 		public object thisObject;
 		public IEnumerator targetCoroutine;
@@ -23,7 +23,7 @@ namespace Talmenix.Uno
 
 		void Awake()
 		{
-			ID = ++__ID__;
+			ID = ++lastID;
 		}
 
 
@@ -74,7 +74,7 @@ namespace Talmenix.Uno
 		public void Enable()
 		{
 			// A script taken again from the pool runs under a new id, so the old one stops nothing.
-			ID = ++__ID__;
+			ID = ++lastID;
 			enabled = true;
 		}
 	}

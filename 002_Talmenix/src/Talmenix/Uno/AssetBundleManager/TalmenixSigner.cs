@@ -69,27 +69,27 @@ namespace Talmenix.Uno.AssetBundleManager
             signature += "|" + System.Convert.ToBase64String(key);
 
             //加密混淆
-            System.Random _Random = new System.Random((int)expires);
-            int k = _Random.Next(20, 50);
-            int[] RandomSwap = new int[k * 2];
-            StringBuilder _signatureBuilder = new StringBuilder(signature);
+            System.Random random = new System.Random((int)expires);
+            int k = random.Next(20, 50);
+            int[] randomSwap = new int[k * 2];
+            StringBuilder signatureBuilder = new StringBuilder(signature);
             int signatureLength = signature.Length;
             for (var i = 0; i < k; i++)
             {
-                int randK = _Random.Next(0, signatureLength);
-                int randM = _Random.Next(0, signatureLength);
-                RandomSwap[2 * i] = randK;
-                RandomSwap[2 * i + 1] = randM;
-                char charswap = _signatureBuilder[randK];
-                _signatureBuilder[randK] = _signatureBuilder[randM];
-                _signatureBuilder[randM] = charswap;
+                int randK = random.Next(0, signatureLength);
+                int randM = random.Next(0, signatureLength);
+                randomSwap[2 * i] = randK;
+                randomSwap[2 * i + 1] = randM;
+                char charswap = signatureBuilder[randK];
+                signatureBuilder[randK] = signatureBuilder[randM];
+                signatureBuilder[randM] = charswap;
             }
-            foreach (int pos in RandomSwap)
+            foreach (int pos in randomSwap)
             {
-                _signatureBuilder.Append(pos.ToString("000"));
+                signatureBuilder.Append(pos.ToString("000"));
             }
-            _signatureBuilder.Append(k.ToString("000"));
-            signature = _signatureBuilder.ToString();
+            signatureBuilder.Append(k.ToString("000"));
+            signature = signatureBuilder.ToString();
             return string.Format(getResRealUrl + "?AccessKey={0}&Expires={1}&Signature={2}", accessKey, expires, signature);
         }
 
@@ -111,17 +111,17 @@ namespace Talmenix.Uno.AssetBundleManager
                 string swapNumStr = message.Substring(strLength - swapNum * 6 - 3, swapNum * 6);
                 //去掉前换位置字符串
                 message = message.Substring(0, strLength - swapNum * 6 - 3);
-                StringBuilder _signatureBuilder = new StringBuilder(message);
+                StringBuilder signatureBuilder = new StringBuilder(message);
                 //换位，相反记住生成顺序，找到匹配字符串[RandK]和[RandM]替换回去，生成顺序的反向
                 for (var i = swapNum - 1; i >= 0; i--)
                 {
                     int randK = int.Parse(swapNumStr.Substring(6 * i, 3));
                     int randM = int.Parse(swapNumStr.Substring(6 * i + 3, 3));
-                    char charswap = _signatureBuilder[randK];
-                    _signatureBuilder[randK] = _signatureBuilder[randM];
-                    _signatureBuilder[randM] = charswap;
+                    char charswap = signatureBuilder[randK];
+                    signatureBuilder[randK] = signatureBuilder[randM];
+                    signatureBuilder[randM] = charswap;
                 }
-                message = _signatureBuilder.ToString();
+                message = signatureBuilder.ToString();
                 string[] dateSplit = message.Split(new char[] { '|' });
 
                 if (dateSplit[0] != "19700101")
