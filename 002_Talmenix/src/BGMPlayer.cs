@@ -216,8 +216,8 @@ public class BGMPlayer: LazyMonoSingleton<BGMPlayer> {
     private void CheckAudioChannel() {
         if (ch == null) {
             // 上层设定了自定义的AudioLoader
-            IAudioLoader l = AudioLoader == null ? AudioMaster.DefaultAudioLoader : AudioLoader;
-            ch = AudioMaster.Create("general.bgmplayer", l, AudioPlayMode.Multiple);
+            IAudioLoader loader = AudioLoader == null ? AudioMaster.DefaultAudioLoader : AudioLoader;
+            ch = AudioMaster.Create("general.bgmplayer", loader, AudioPlayMode.Multiple);
         }
 
         // 如果加载失败、关卡切换，则跳过播放

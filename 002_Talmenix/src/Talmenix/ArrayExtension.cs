@@ -15,12 +15,12 @@ namespace Talmenix {
             while(result.Count < count) {
                 // Values already picked are added to the exclusions each pass, which keeps results
                 // distinct.
-                List<T> listC = new List<T>(result);
+                List<T> excluded = new List<T>(result);
                 if(exclude != null) {
-                    listC.AddRange(exclude);
+                    excluded.AddRange(exclude);
                 }
 
-                result.Add(list.GetRandom(listC.ToArray()));
+                result.Add(list.GetRandom(excluded.ToArray()));
             }
 
             return result.ToArray();
@@ -37,17 +37,17 @@ namespace Talmenix {
             // excluded.
             while (true) {
                 // 不允许是exclude内的值
-                bool b = true;
+                bool notExcluded = true;
                 value = array[UnityEngine.Random.Range(0, array.Count)];
                 for (int i = 0; exclude != null && i < exclude.Length; i++) {
                     if (value.Equals(exclude[i])) {
-                        b = false;
+                        notExcluded = false;
                         break;
                     }
                 }
 
                 // 不是exclude内的值，结束循环
-                if (b) {
+                if (notExcluded) {
                     break;
                 }
             }
